@@ -110,7 +110,7 @@ public class EnemyAI : MonoBehaviour {
 		}
 		
 		//if naivgation has reached set position and has not yet started firing asign the bollean variable and startfiring
-		if(!OnDestination && agent.remainingDistance<0.2f)
+		if(!OnDestination && !agent.pathPending && agent.remainingDistance<0.2f)
 		{
 			// Set before the coroutine starts, so each arrival starts PositionChanger only once.
 			OnDestination = true;

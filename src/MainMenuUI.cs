@@ -34,7 +34,6 @@ public class MainMenuUI : MonoBehaviour {
 	}
 	void Awake()
 	{
-		Advertisement.Initialize("YOUR_UNITY_ADS_GAME_ID");
 		if (Advertisement.isSupported)
 		{
 			Advertisement.Initialize("YOUR_UNITY_ADS_GAME_ID");

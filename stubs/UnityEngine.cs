@@ -317,9 +317,18 @@ namespace UnityEngine.AI
 	/// <summary>While enabled, walks its object straight toward the destination at a steady speed.</summary>
 	public class NavMeshAgent : Behaviour
 	{
-		public Vector3 destination;
+		Vector3 goal;
 		public float speed = 3.5f;
-		public float remainingDistance => (destination - transform.position).magnitude;
-		void Update() => transform.position = Vector3.MoveTowards(transform.position, destination, speed * Time.deltaTime);
+		// A new destination's path is made in the agent's next update: until then pathPending is true and
+		// remainingDistance still tells of the old path.
+		public bool pathPending { get; private set; }
+		public float remainingDistance { get; private set; }
+		public Vector3 destination { get => goal; set { goal = value; pathPending = true; } }
+		void Update()
+		{
+			pathPending = false;
+			transform.position = Vector3.MoveTowards(transform.position, goal, speed * Time.deltaTime);
+			remainingDistance = (goal - transform.position).magnitude;
+		}
 	}
 }

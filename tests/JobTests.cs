@@ -30,7 +30,7 @@ public class JobTests
 	[Fact]
 	public void MenuOpens()
 	{
-		Assert.True(Said("Advertisement.Initialize YOUR_UNITY_ADS_GAME_ID") && Said("Platform not supported") && Said("play mainMenuSound"));
+		Assert.True(!Said("Advertisement.Initialize YOUR_UNITY_ADS_GAME_ID") && Said("Platform not supported") && Said("play mainMenuSound"));
 		Assert.Equal(0, PlayerPrefs.GetInt("removeAds"));
 		Assert.True(Active("MenuCanvas/Main_Menu/RemoveAdsButton"));
 		Assert.False(Active("MenuCanvas/Main_Menu/SettingDialouge") || Active("MenuCanvas/Main_Menu/ExitDialouge") || Active("MenuCanvas/Main_Menu/Video_Dialouge"));
@@ -198,7 +198,9 @@ public class JobTests
 		var agent = Get<NavMeshAgent>("Robot");
 		Run("wait 0.6");
 		Assert.False(agent.enabled);
-		Run("wait 3.8");
+		Run("wait 0.2");
+		Assert.Equal(2, Hologram.Length);
+		Run("wait 3.6");
 		Assert.Equal(new[] { "Idle", "Run", "Idle", "Start Fire", "Stop Fire", "Run" }, Hologram.Select(l => l.Substring(19)));
 		Assert.True(Get<WeaponController>("Robot").WeaponLists[0].shots >= 4);
 		Assert.Equal(Program.Find("FiringPosition1").transform.position, agent.destination);
