@@ -125,8 +125,8 @@ public class DamageManager : MonoBehaviour {
 
 			if(gameObject.tag=="Obstacle")
 			{
-				GameObject alaramMissle=gameObject.transform.parent.transform.Find("BarrelObj").gameObject;
-				alaramMissle.GetComponent<MoverMissile>().enabled=true;
+				GameObject alarmMissile=gameObject.transform.parent.transform.Find("BarrelObj").gameObject;
+				alarmMissile.GetComponent<MoverMissile>().enabled=true;
 			}
 			else
 			{
