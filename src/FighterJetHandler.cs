@@ -36,7 +36,7 @@ public class FighterJetHandler : MonoBehaviour {
 	/// <summary>
 	/// use path mangener for the trajectoy of the fighter jet
 	/// </summary>
-	private PathManager pathMangr;
+	private PathManager pathManager;
 	
 	/// <summary>
 	/// if the fighter jet has been destroyed
@@ -46,7 +46,7 @@ public class FighterJetHandler : MonoBehaviour {
 	/// <summary>
 	/// the index for the paths 
 	/// </summary>
-	private int pathContainerIndx;
+	private int pathContainerIndex;
 	
 	void Awake()
 	{	
@@ -63,15 +63,15 @@ public class FighterJetHandler : MonoBehaviour {
 		{
 			// Left jets start on JetPath_1 and others on JetPath_3. initializeJet then swaps 1↔2
 			// and 3↔4, so a jet stays within its pair.
-			pathContainerIndx = 1;
+			pathContainerIndex = 1;
 		}
 		else
 		{
-			pathContainerIndx = 3;
+			pathContainerIndex = 3;
 		}
 		// GameObject.Find only sees active objects, so JetPath_N must be active when this runs.
-		pathMangr = GameObject.Find("JetPath_" + pathContainerIndx).GetComponent<PathManager>();
-		GetComponent<hoMove>().pathContainer = pathMangr;
+		pathManager = GameObject.Find("JetPath_" + pathContainerIndex).GetComponent<PathManager>();
+		GetComponent<hoMove>().pathContainer = pathManager;
 	}
 
 	// for initialisation
