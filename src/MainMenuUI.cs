@@ -77,16 +77,16 @@ public class MainMenuUI : MonoBehaviour {
 	
 	public void ButtonClicked(string name)
 	{
-		StartCoroutine (butttonClick (name));
+		StartCoroutine (buttonClick (name));
 	}
-	void showInterstitail()
+	void showInterstitial()
 	{
 	}
 	/// <summary>
 	/// Any name other than those in the switch does nothing after the 0.1 s wait. Exit skips the
 	/// button sound.
 	/// </summary>
-	IEnumerator butttonClick(string name)
+	IEnumerator buttonClick(string name)
 	{
 		if (name != "Exit") {
 			Singleton<Game_Controller>.Instance.ref_soundController._BtnSound ();
@@ -94,7 +94,7 @@ public class MainMenuUI : MonoBehaviour {
 		yield return new WaitForSeconds (0.1f);
 		switch (name) {
 		case "Play":
-				showInterstitail();
+				showInterstitial();
 			ActionHandler.setUIScreen (GameScreen.CHAR_SELECTION_SCREEN);
 			
 			break;
